@@ -1,4 +1,3 @@
-using Clients.NGenius.Enums;
 using LazyCache;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Payments;

@@ -2,7 +2,7 @@ using Plugin.App.Models;
 using Plugin.Sdk.Extensions;
 using Plugin.Sdk.Wpf.ViewModels;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using Resto.Front.Api;
 using Serilog;
 using Splat;
@@ -20,7 +20,7 @@ using Plugin.App.Interfaces;
 
 namespace Plugin.App.Wpf.ViewModels
 {
-    public class TipsViewModel : ReactiveObject, IRoutableViewModel, IEnableLogger
+    public partial class TipsViewModel : ReactiveObject, IRoutableViewModel, IEnableLogger
     {
         private CultureInfo _cultureInfo;
         private readonly CompositeDisposable _disposables = new CompositeDisposable();
@@ -31,18 +31,18 @@ namespace Plugin.App.Wpf.ViewModels
 
         /// <summary>Button collection.</summary>
         [Reactive]
-        public IObservableCollection<ButtonData> Buttons { get; set; }
+        public partial IObservableCollection<ButtonData> Buttons { get; set; }
 
         /// <summary>Amount to pay.</summary>
         [Reactive]
-        public string Amount { get; set; }
+        public partial string Amount { get; set; }
 
         /// <summary>Tip amount.</summary>
         [Reactive]
-        public string TipAmount { get; set; }
+        public partial string TipAmount { get; set; }
         /// <summary>Order amount.</summary>
         [Reactive]
-        public string OrderSum { get; set; }
+        public partial string OrderSum { get; set; }
 
         /// <summary>Tip value.</summary>
         private string _tipValue { get; set; }

@@ -1,0 +1,9 @@
+namespace Plugin.App.Enums
+{
+    public enum ButtonType
+    {
+        Num,
+        Separation,
+        Clear
+    }
+}

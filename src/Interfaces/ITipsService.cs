@@ -1,0 +1,9 @@
+using System;
+
+namespace Plugin.App.Interfaces
+{
+    public interface ITipsService
+    {
+        bool AddTipsInfo(Guid orderId, decimal tip);
+    }
+}

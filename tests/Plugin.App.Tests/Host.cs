@@ -1,0 +1,23 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using Resto.Front.Api;
+
+namespace Plugin.App.Tests
+{
+    /// <summary>A fresh in-memory iikoFront in a folder of its own.</summary>
+    internal static class Host
+    {
+        public static Front NewFront(string culture = "en-US") =>
+            new Front(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), new CultureInfo(culture));
+
+        /// <summary>Waits past OrderService's 5-second round for the condition.</summary>
+        public static bool Within(TimeSpan time, Func<bool> condition)
+        {
+            var end = DateTime.Now + time;
+            while (!condition() && DateTime.Now < end) Thread.Sleep(100);
+            return condition();
+        }
+    }
+}
