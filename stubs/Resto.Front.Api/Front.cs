@@ -20,7 +20,7 @@ namespace Resto.Front.Api
 
         public Front(string configurationFolder, CultureInfo uiCulture)
         {
-            _configurationFolder = configurationFolder;
+            _configurationFolder = Directory.CreateDirectory(configurationFolder).FullName;
             UICulture = uiCulture;
         }
 

@@ -1,4 +1,3 @@
-using LazyCache;
 using Plugin.App.Services;
 using Xunit;
 
@@ -12,7 +11,7 @@ namespace Plugin.App.Tests
             var front = Host.NewFront();
             front.AddPaymentType("Cash");
             front.AddPaymentType("NGeniusPayment");
-            var paymentService = new PaymentService(new CachingService(), front);
+            var paymentService = new PaymentService(Host.NewCache(), front);
 
             var payment = paymentService.GetPayment(GeneralConstantsService.PaymentKey);
 
