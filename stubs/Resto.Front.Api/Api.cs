@@ -17,6 +17,21 @@ namespace Resto.Front.Api
         IEnumerable<IPaymentType> GetPaymentTypes();
         string GetPaymentSystemKey(IPaymentType paymentType);
         IHostTerminalSettings GetHostTerminalSettings();
+        ICredentials AuthenticateByPin(string pin);
+        IDisposable AddButtonToPaymentScreen(string caption, Action<IOrder> callback);
+    }
+
+    /// <summary>The class of a plug-in that iikoFront creates.</summary>
+    public interface IFrontPlugin : IDisposable
+    {
+    }
+
+    /// <summary>Set by the host before it creates the plug-in.</summary>
+    public static class PluginContext
+    {
+        public static IOperationService Operations { get; set; }
+        public static IPluginIntegrationService Integration { get; set; }
+        public static INotificationService Notifications { get; set; }
     }
 
     public interface IHostTerminalSettings

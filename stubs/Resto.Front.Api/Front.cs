@@ -26,6 +26,8 @@ namespace Resto.Front.Api
 
         public CultureInfo UICulture { get; }
 
+        public Dictionary<string, Action<IOrder>> PaymentScreenButtons { get; } = new Dictionary<string, Action<IOrder>>();
+
         public IOrder AddOrder(int number, decimal resultSum)
         {
             var order = new Order { Id = Guid.NewGuid(), Number = number, ResultSum = resultSum };
@@ -50,6 +52,25 @@ namespace Resto.Front.Api
         public IHostTerminalSettings GetHostTerminalSettings() => this;
 
         public string GetConfigurationFolder() => _configurationFolder;
+
+        /// <summary>The sign-in service is not rebuilt: any PIN signs in.</summary>
+        public ICredentials AuthenticateByPin(string pin) => new Credentials();
+
+        public IDisposable AddButtonToPaymentScreen(string caption, Action<IOrder> callback)
+        {
+            PaymentScreenButtons.Add(caption, callback);
+            return new Button { Remove = () => PaymentScreenButtons.Remove(caption) };
+        }
+
+        private class Button : IDisposable
+        {
+            public Action Remove { get; set; }
+            public void Dispose() => Remove();
+        }
+
+        private class Credentials : ICredentials
+        {
+        }
 
         private class Order : IOrder
         {
