@@ -143,7 +143,7 @@ namespace Plugin.App.Wpf.ViewModels
                 try
                 {
                   
-                    if (_tipsService.AddTipsInfo(_order.Id,_tipValue.ToDecimal(CultureInfo.CurrentCulture)))
+                    if (_tipsService.AddTipsInfo(_order.Id,_tipValue.ToDecimal(_cultureInfo)))
                     {
                         _dispatcher?.Invoke(RightWindow); 
                     }
