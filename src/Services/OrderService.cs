@@ -61,7 +61,9 @@ namespace Plugin.App.Services
         private void WriteExternalData()
         {
             var list = new List<Models.OrderExternalData>();
-            foreach (var data in _orderExternalDataAddList)
+            List<Models.OrderExternalData> pending;
+            lock (_orderExternalDataAddList) pending = _orderExternalDataAddList.ToList();
+            foreach (var data in pending)
             {
                 try
                 {
@@ -79,14 +81,16 @@ namespace Plugin.App.Services
 
             if (list.Count > 0)
             {
-                _orderExternalDataAddList.Remove(list);
+                lock (_orderExternalDataAddList) _orderExternalDataAddList.Remove(list);
             }
         }
         
         private void RemoveExternalData()
         {
             var list = new List<Models.OrderExternalData>();
-            foreach (var data in _orderExternalDataRemoveList)
+            List<Models.OrderExternalData> pending;
+            lock (_orderExternalDataRemoveList) pending = _orderExternalDataRemoveList.ToList();
+            foreach (var data in pending)
             {
                 try
                 {
@@ -104,7 +108,7 @@ namespace Plugin.App.Services
 
             if (list.Count > 0)
             {
-                _orderExternalDataRemoveList.Remove(list);
+                lock (_orderExternalDataRemoveList) _orderExternalDataRemoveList.Remove(list);
             }
         }
 
@@ -122,17 +126,23 @@ namespace Plugin.App.Services
 
         private void AddExternalDataHandler(Models.OrderExternalData data)
         {
-            if (!_orderExternalDataAddList.Any(q => q.OrderId.Equals(data.OrderId)))
+            lock (_orderExternalDataAddList)
             {
-                _orderExternalDataAddList.Add(data);
+                if (!_orderExternalDataAddList.Any(q => q.OrderId.Equals(data.OrderId)))
+                {
+                    _orderExternalDataAddList.Add(data);
+                }
             }
         }
 
         private void RemoveExternalDataHandler(Models.OrderExternalData data)
         {
-            if (!_orderExternalDataRemoveList.Any(q => q.OrderId.Equals(data.OrderId)))
+            lock (_orderExternalDataRemoveList)
             {
-                _orderExternalDataRemoveList.Add(data);
+                if (!_orderExternalDataRemoveList.Any(q => q.OrderId.Equals(data.OrderId)))
+                {
+                    _orderExternalDataRemoveList.Add(data);
+                }
             }
         }
 
