@@ -1,3 +1,4 @@
+using System;
 using Plugin.Sdk.Interfaces;
 
 namespace Plugin.App.Services
@@ -10,7 +11,7 @@ namespace Plugin.App.Services
         public const string PaymentName = "N-Genius payment type";
         public const string PaymentTipKey = "NGeniusTipPayment";
         public const string PaymentTipName = "N-Genius tip payment type";
-        public string IikoUserPin => "<USER_PIN>";
+        public string IikoUserPin => Environment.GetEnvironmentVariable("IIKO_USER_PIN") ?? "<USER_PIN>";
 
         public string SentryDsn => "https://<SENTRY_KEY>@sentry.example/96";
         public string ElkUrl => "https://elk.example";

@@ -53,8 +53,14 @@ namespace Resto.Front.Api
 
         public string GetConfigurationFolder() => _configurationFolder;
 
+        public string SignedInPin { get; private set; }
+
         /// <summary>The sign-in service is not rebuilt: any PIN signs in.</summary>
-        public ICredentials AuthenticateByPin(string pin) => new Credentials();
+        public ICredentials AuthenticateByPin(string pin)
+        {
+            SignedInPin = pin;
+            return new Credentials();
+        }
 
         public IDisposable AddButtonToPaymentScreen(string caption, Action<IOrder> callback)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Resto.Front.Api;
 using Xunit;
@@ -14,7 +15,10 @@ namespace Plugin.App.Tests
             PluginContext.Integration = front;
             PluginContext.Notifications = front;
 
+            Environment.SetEnvironmentVariable("IIKO_USER_PIN", "4321");
             var plugin = new NGeniusPlugin();
+            Environment.SetEnvironmentVariable("IIKO_USER_PIN", null);
+            Assert.Equal("4321", front.SignedInPin);
             Assert.Contains("Tips", front.PaymentScreenButtons.Keys);
             Assert.True(File.Exists(Path.Combine(front.GetConfigurationFolder(), "base.n-genius_config.xml")));
 
