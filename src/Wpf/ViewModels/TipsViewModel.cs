@@ -124,9 +124,9 @@ namespace Plugin.App.Wpf.ViewModels
                             _tipValue += _cultureInfo.NumberFormat.NumberDecimalSeparator;
                         }
                     }
-                    var tp = _tipValue.ToDecimal(_cultureInfo);
-                    Amount =string.Format("{0:C}",_order.ResultSum + tp);
-                    TipAmount = string.IsNullOrEmpty(_tipValue) ?  string.Format("Tip: {0:C}", 0) : string.Format("Tip: {0:C}", tp);
+                    var tip = _tipValue.ToDecimal(_cultureInfo);
+                    Amount =string.Format("{0:C}",_order.ResultSum + tip);
+                    TipAmount = string.IsNullOrEmpty(_tipValue) ?  string.Format("Tip: {0:C}", 0) : string.Format("Tip: {0:C}", tip);
                 }
                 catch (Exception e)
                 {
