@@ -24,14 +24,14 @@ namespace Plugin.App.Services
 
         public IPaymentType GetPayment(string paymentKey)
         {
-            return _cache.GetOrAdd(paymentKey, cacheEntity =>
+            return _cache.GetOrAdd(paymentKey, cacheEntry =>
             {
                 IPaymentType result = null;
                 _operationService.GetPaymentTypes().ToList().ForEach(payment =>
                 {
                     if (_operationService.GetPaymentSystemKey(payment).ToContains(paymentKey))
                     {
-                        cacheEntity.AbsoluteExpirationRelativeToNow = System.TimeSpan.FromHours(1);
+                        cacheEntry.AbsoluteExpirationRelativeToNow = System.TimeSpan.FromHours(1);
                         result = payment;
                     }
                 });
